@@ -6,6 +6,12 @@ using UnityEngine.UI;
 
 public class LanguageManager : MonoBehaviour
 {
+	public enum Languages
+	{
+		SPANISH = 1,
+		ENGLISH = 2
+	}
+
 	private const string SPANISH_FILE = "Language/es";
 	private const string ENGLISH_FILE = "Language/en";
 

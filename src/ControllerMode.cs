@@ -1,0 +1,5 @@
+public enum ControllerMode {
+    Playing,
+    Resting,
+    Disabled
+}

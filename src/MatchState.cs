@@ -1,0 +1,8 @@
+public enum MatchState {
+    Countdown,
+    FirstHalf,
+    HalfTime,
+    SecondHalf,
+    Finished,
+    GoldGoal
+}

@@ -1,0 +1,9 @@
+namespace MiniGames.HeadControl
+{
+    public enum HeadControlBallPrecision
+    {
+        Good,
+        Awesome,
+        Perfect
+    }
+}

@@ -1,0 +1,8 @@
+namespace MiniGames.HeadControl
+{
+    public enum HeadControlBallType
+    {
+        Default,
+        Golden
+    }
+}

@@ -1,0 +1,9 @@
+namespace MiniGames.HeadControl
+{
+    public enum HeadControlGameState
+    {
+        Start,
+        Playing,
+        GameOver
+    }
+}
