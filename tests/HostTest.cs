@@ -24,6 +24,7 @@ namespace Tests
         {
             Directory.CreateDirectory(DataPath);
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
+            World.Reset();
         }
 
         /// <summary>Starts the host at Splash, with the statics a new process would have.</summary>
@@ -32,6 +33,9 @@ namespace Tests
             GeneralGameData.Instance = new GeneralGameData();
             MiniGames.HeadControl.HeadControlScores.Data = new MiniGames.HeadControl.HeadControlScoreData();
             BounceControlScores.Data = new BounceControlScoreData();
+            Social.localUser = new UnityEngine.SocialPlatforms.LocalUser();
+            Social.Achievements.Clear();
+            Social.Scores.Clear();
             Startup = Capture(() => Host = new Driver());
         }
 
@@ -46,6 +50,11 @@ namespace Tests
         protected string Screen(string output)
         {
             return output.Substring(output.LastIndexOf("\n[", StringComparison.Ordinal) + 1);
+        }
+
+        protected static void Run(float seconds)
+        {
+            for (int i = (int)Math.Round(seconds / World.FrameTime); i > 0; i--) World.Step();
         }
 
         protected static string Scene { get { return SceneManager.GetActiveScene().name; } }
