@@ -15,6 +15,7 @@ namespace Host
             World.RegisterScene("Splash", Splash);
             World.RegisterScene("MainScreen", MainScreen);
             World.RegisterScene("Minigames", Minigames);
+            World.RegisterScene("Gameplay", Gameplay);
         }
 
         public static void Splash()

@@ -153,12 +153,12 @@ public abstract class CpuController : PlayerController {
     }
 
     /// <summary>
-    /// Returns the ball position plus an offset; the caller adds the ball position again.
+    /// Returns the offset from the ball to aim at in a corner; the caller adds the ball position.
     /// </summary>
     private Vector3 GetCornerHitOffset() {
         return BallIsOnLeft ?
-            new Vector3(Ball.transform.position.x + CornerHitOffsetX, Ball.transform.position.y + CornerHitOffsetY, 0) :
-            new Vector3(Ball.transform.position.x - CornerHitOffsetX, Ball.transform.position.y + CornerHitOffsetY, 0);
+            new Vector3(CornerHitOffsetX, CornerHitOffsetY, 0) :
+            new Vector3(-CornerHitOffsetX, CornerHitOffsetY, 0);
     }
 
     public override void Reset() {

@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         private static List<Object> destroyQueue = new List<Object>();
         private static List<KeyValuePair<GameObject, GameObject>> pendingExits = new List<KeyValuePair<GameObject, GameObject>>();
+        private static List<KeyValuePair<GameObject, GameObject>> newContacts = new List<KeyValuePair<GameObject, GameObject>>();
         private static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
         /// <summary>Every live object, in the order it was made.</summary>
@@ -43,6 +44,7 @@ namespace UnityEngine
             Time.timeScale = 1f;
             Input.Clear();
             pendingExits.Clear();
+            newContacts.Clear();
             destroyQueue.Clear();
         }
 
@@ -100,17 +102,18 @@ namespace UnityEngine
                 if (!body.isKinematic) body.velocity += Gravity * body.gravityScale * dt;
                 go.transform.position += (Vector3)(body.velocity * dt);
             }
-            foreach (KeyValuePair<GameObject, GameObject> pair in pendingExits.ToArray())
+            foreach (KeyValuePair<GameObject, GameObject> pair in pendingExits)
             {
                 Deliver(pair.Key, "OnCollisionExit2D", new Collision2D(pair.Value));
                 Deliver(pair.Value, "OnCollisionExit2D", new Collision2D(pair.Key));
             }
-            pendingExits.Clear();
+            pendingExits = newContacts;
+            newContacts = new List<KeyValuePair<GameObject, GameObject>>();
         }
 
         /// <summary>
         /// Reports that a and b touched: both get OnTriggerEnter2D when either collider is a
-        /// trigger, else OnCollisionEnter2D, and OnCollisionExit2D at the next physics step. The
+        /// trigger, else OnCollisionEnter2D, and OnCollisionExit2D a frame later. The
         /// message also goes to the object of the body the collider is attached to.
         /// </summary>
         public static void Contact(GameObject a, GameObject b)
@@ -126,7 +129,7 @@ namespace UnityEngine
             {
                 Deliver(a, "OnCollisionEnter2D", new Collision2D(b));
                 Deliver(b, "OnCollisionEnter2D", new Collision2D(a));
-                pendingExits.Add(new KeyValuePair<GameObject, GameObject>(a, b));
+                newContacts.Add(new KeyValuePair<GameObject, GameObject>(a, b));
             }
         }
 
