@@ -16,6 +16,9 @@ namespace Host
             World.RegisterScene("MainScreen", MainScreen);
             World.RegisterScene("Minigames", Minigames);
             World.RegisterScene("Gameplay", Gameplay);
+            World.RegisterScene("TournamentScreen", TournamentScreen);
+            World.RegisterScene("HeadControl", HeadControl);
+            World.RegisterScene("BounceControl", BounceControl);
         }
 
         public static void Splash()

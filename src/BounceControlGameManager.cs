@@ -17,10 +17,15 @@ public class BounceControlGameManager : MonoBehaviour {
 
 	void Awake(){
 		coneGenerator.OnSpawn += OnConeGroupSpawn;
-		// The first tap is ignored until EnableFirstTap is called from outside.
+		// The first tap is ignored until Start calls EnableFirstTap.
 		firstTapEnabled = false;
 		AddMessengerListeners();
 		LoadScore();
+	}
+
+	void Start(){
+		// Taps count from the scene's first frame on, so the tap that opened it does not start the game.
+		EnableFirstTap();
 	}
 
 	void AddMessengerListeners(){
