@@ -10,7 +10,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InCubic, OutCubic, InQuint, OutQuint, InCirc, OutCirc, InOutBack, OutElastic }
+    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, OutCubic, InQuint, OutQuint, OutCirc, InOutBack, OutElastic }
 
     public enum LoopType { Restart, Yoyo }
 
@@ -318,11 +318,9 @@ namespace DG.Tweening
                 case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
                 case Ease.InOutSine: return (float)(-(Math.Cos(Math.PI * t) - 1) / 2);
                 case Ease.InQuad: return (float)(t * t);
-                case Ease.InCubic: return (float)(t * t * t);
                 case Ease.OutCubic: return (float)(1 - Math.Pow(1 - t, 3));
                 case Ease.InQuint: return (float)Math.Pow(t, 5);
                 case Ease.OutQuint: return (float)(1 - Math.Pow(1 - t, 5));
-                case Ease.InCirc: return (float)(1 - Math.Sqrt(1 - t * t));
                 case Ease.OutCirc: return (float)Math.Sqrt(1 - (t - 1) * (t - 1));
                 case Ease.InOutBack:
                     const double c = 1.70158 * 1.525;
@@ -332,7 +330,7 @@ namespace DG.Tweening
                 case Ease.OutElastic:
                     if (t == 0 || t == 1) return (float)t;
                     return (float)(Math.Pow(2, -10 * t) * Math.Sin((t * 10 - 0.75) * (2 * Math.PI / 3)) + 1);
-                default: return (float)(1 - (1 - t) * (1 - t));
+                default: return (float)(1 - (1 - t) * (1 - t)); // OutQuad, DOTween's default
             }
         }
     }

@@ -178,21 +178,14 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
-        public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Abs(float v) { return Math.Abs(v); }
         public static int FloorToInt(float v) { return (int)Math.Floor(v); }
         public static int CeilToInt(float v) { return (int)Math.Ceiling(v); }
-        public static float Sin(float v) { return (float)Math.Sin(v); }
-        public static float Cos(float v) { return (float)Math.Cos(v); }
-        public static float Sqrt(float v) { return (float)Math.Sqrt(v); }
-        public static float Pow(float v, float p) { return (float)Math.Pow(v, p); }
     }
 
     public static class Random

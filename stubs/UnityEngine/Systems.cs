@@ -78,7 +78,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight }
 
     public static class Screen
     {
@@ -117,7 +117,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { LinuxEditor, WindowsEditor, OSXEditor, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxEditor, Android, IPhonePlayer }
 
     public static class Application
     {
