@@ -37,6 +37,9 @@ namespace Tests
             Assert.True(AudioListener.pause);
             Assert.Contains("txt_tournament: Tournament", screen);
             Assert.Contains("muteToggle(on)", screen);
+            Assert.Contains("muted=1", File.ReadAllText(Path.Combine(DataPath, "playerprefs.txt")));
+            Do("click btn_close_settings", "wait 1", "click btn_match", "wait 2");
+            Assert.Contains("txt_player_1: 1 Player", Do("show"));
 
             Start();
             Assert.True(AudioListener.pause);
