@@ -71,16 +71,16 @@ namespace Host
             ui.overlay = Image("overlay", canvas.transform);
             ui.message = Text("lbl_message", canvas.transform);
             ui.goal = Text("lbl_goal", canvas.transform);
-            ui.pauseButton = Button("btn_pause", canvas.transform, () => ui.Pause());
+            ui.pauseButton = Button("btn_pause", canvas.transform, ui.Pause);
             ui.pausePanel = UI("panel_pause", canvas.transform);
-            ui.resumeLabel = Button("btn_resume", ui.pausePanel.transform, () => ui.Resume(), "lbl_resume").GetComponentInChildren<Text>();
-            ui.quitLabel = Button("btn_quit", ui.pausePanel.transform, () => ui.Quit(), "lbl_quit").GetComponentInChildren<Text>();
+            ui.resumeLabel = Button("btn_resume", ui.pausePanel.transform, ui.Resume, "lbl_resume").GetComponentInChildren<Text>();
+            ui.quitLabel = Button("btn_quit", ui.pausePanel.transform, ui.Quit, "lbl_quit").GetComponentInChildren<Text>();
             ui.goldenGoalPanel = UI("panel_golden_goal", canvas.transform);
             ui.goldenGoalLabel = Button("btn_golden_goal", ui.goldenGoalPanel.transform, manager.StartGoldGoal, "lbl_golden_goal").GetComponentInChildren<Text>();
             ui.gameOverPanel = UI("panel_game_over", canvas.transform);
             ui.gameOverScore = Text("lbl_game_over_score", ui.gameOverPanel.transform);
             ui.gameOverWinner = Text("lbl_game_over_winner", ui.gameOverPanel.transform);
-            ui.continueLabel = Button("btn_continue", ui.gameOverPanel.transform, () => ui.Continue(), "lbl_continue").GetComponentInChildren<Text>();
+            ui.continueLabel = Button("btn_continue", ui.gameOverPanel.transform, ui.Continue, "lbl_continue").GetComponentInChildren<Text>();
             // The screen's script wakes after the elements its Awake hides.
             WakeLast(ui.gameObject);
             Done();

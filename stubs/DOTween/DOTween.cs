@@ -21,7 +21,6 @@ namespace DG.Tweening
         internal int loops = 1;
         internal LoopType loopType;
         internal bool active = true;
-        internal bool nested;
         internal TweenCallback onKill;
         private float elapsed;
 
@@ -153,7 +152,6 @@ namespace DG.Tweening
         public Sequence Insert(float atPosition, Tween t)
         {
             DOTween.Remove(t);
-            t.nested = true;
             items.Add(new Item { at = atPosition + t.delay, tween = t });
             lastInsert = atPosition;
             duration = Math.Max(duration, atPosition + t.delay + t.Duration());
@@ -362,7 +360,7 @@ namespace DG.Tweening
             {
                 foreach (Tween t in tweens.ToArray())
                 {
-                    if (t.active && !t.nested) t.Advance(Time.deltaTime);
+                    if (t.active) t.Advance(Time.deltaTime);
                 }
             }
 
