@@ -216,7 +216,8 @@ public class AdManager : MonoBehaviour
 		if (interstitialsIdTable.TryGetValue(name, out id))
 		{
 			// Builds a new ad and retry handler on every call and replaces the stored ad for that
-			// name.
+			// name, destroying the one it replaces.
+			DestroyInterstitial(interstitialsTable[name]);
 			var interstitial = new InterstitialAd(id);
 			interstitial.OnAdFailedToLoad += (sender, e) => RequestInterstitial(interstitial);
 			RequestInterstitial(interstitial);
@@ -266,6 +267,8 @@ public class AdManager : MonoBehaviour
 		{
 			if (interstitial != null)
 			{
+				// Once closed, the ad is destroyed, so the name goes back to not requested.
+				interstitial.OnAdClosed += (sender, e) => interstitialsTable[name] = null;
 				if (onClose != null)
 				{
 					// The ad is destroyed after onClose runs, so each InterstitialAd is shown once

@@ -104,7 +104,7 @@ public class BounceControlUIManager : MonoBehaviour {
 		Messenger.Broadcast("hc hide gover");
 		// The half-second delay lets the game-over panel hide before the new game starts.
 		TimeUtilities.RunAfter(0.5f, () => {
-			Messenger.Broadcast("hc new game");
+			Messenger.Broadcast("bc new game");
 		});
 	}
 

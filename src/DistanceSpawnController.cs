@@ -19,10 +19,8 @@ public class DistanceSpawnController : SpawnController {
     private float advancedDistance;
 
     private void Awake() {
-        // Runs before the list exists, so the first threshold is 0 and the first Advance spawns at
-        // once.
-        Reset();
         InitializeRandomList();
+        Reset();
     }
 
     private void InitializeRandomList() {

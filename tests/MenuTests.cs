@@ -132,7 +132,7 @@ namespace Tests
             Assert.Contains("txt_bouncecontrol: Control de rebote", Do("show"));
             Do("click btn_back", "wait 2.5");
             Assert.Equal("MainScreen", Scene);
-            Do("click btn_juggling", "wait 1");
+            Assert.Contains("interstitial interstitial-main destroyed", Do("click btn_juggling", "wait 1"));
             Assert.Contains("'Zombimbazo' couldn't be loaded", Do("click btn_zombimbazo", "wait 1"));
             Assert.Equal("Minigames", Scene);
         }

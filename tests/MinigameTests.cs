@@ -40,6 +40,11 @@ namespace Tests
             Assert.Contains("lbl_score: 1", screen);
             HeadControlSounds sounds = Find<HeadControlSounds>("HeadControlSounds");
             Assert.Contains(new[] { sounds.ballKick1, sounds.ballKick2, sounds.ballKick3, sounds.ballKick4 }, s => s.isPlaying);
+            SkeletonAnimation bun = Find<SkeletonAnimation>("BunSkeleton");
+            Assert.Equal("hit", bun.AnimationName);
+            Do("wait 0.4");
+            Assert.Equal("idle", bun.AnimationName);
+            Assert.True(bun.loop);
 
             Do("press 240 427", "wait 0.5");
             Assert.Contains("lbl_precision: Perfecto", Hit());
@@ -154,6 +159,12 @@ namespace Tests
 
             Assert.Contains("interstitial-main shown", Do("click btn_restart"));
             Assert.Contains("lbl_start: Toca para empezar", Screen(Do("click btn_restart")));
+            Assert.DoesNotContain(ConeGroups, g => g.activeSelf);
+            Do("tap", "wait 3", "contact Ball Cone1", "wait 1.5");
+            Find<BounceControlUIManager>("BounceControlUIManager").Replay();
+            Do("wait 0.6");
+            BounceControlSpeedManager speed = Find<BounceControlSpeedManager>("BounceControlSpeedManager");
+            Assert.Equal(speed.defaultSpeed, speed.CurrentSpeed);
             Assert.DoesNotContain(ConeGroups, g => g.activeSelf);
             Do("tap", "wait 3", "contact Ball Cone1", "wait 1.5", "click btn_exit", "wait 0.6");
             Assert.Equal("Minigames", Scene);

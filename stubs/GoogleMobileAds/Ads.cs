@@ -1,6 +1,6 @@
 // Stand-in for Google Mobile Ads (GoogleMobileAds.Api). There is no network: a requested ad loads
-// at once, Show and Hide are logged, and an interstitial is closed right after it is shown. It
-// never raises OnAdFailedToLoad (AdManager requests again at once on a failure).
+// at once, Show, Hide and an interstitial's Destroy are logged, and an interstitial is closed right
+// after it is shown. It never raises OnAdFailedToLoad (AdManager requests again at once on a failure).
 using System;
 using UnityEngine;
 
@@ -68,6 +68,6 @@ namespace GoogleMobileAds.Api
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
 
-        public void Destroy() { }
+        public void Destroy() { Debug.Log("ads: interstitial " + adUnitId + " destroyed"); }
     }
 }

@@ -73,6 +73,7 @@ namespace MiniGames.HeadControl
             if (skeletonAnimation.AnimationName == AnimationHit)
             {
                 skeletonAnimation.AnimationName = AnimationIdle;
+                skeletonAnimation.loop = true;
             }
         }
 

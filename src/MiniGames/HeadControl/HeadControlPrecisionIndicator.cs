@@ -161,7 +161,7 @@ namespace MiniGames.HeadControl
             }
             else
             {
-                return Quaternion.Euler(new Vector3(0, 0, Random.Range(-10, -3)));
+                return Quaternion.Euler(new Vector3(0, 0, Random.Range(-9, -2)));
             }
         }
 
