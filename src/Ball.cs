@@ -10,7 +10,7 @@ public class Ball : MonoBehaviour {
     public FieldAreas CurrentArea { get; private set; }
     public bool OnCorner { get; private set; }
 
-    public event AreaHandler OnAreaAnter;
+    public event AreaHandler OnAreaEnter;
 
     [SerializeField]
     private GameplaySounds sounds;
@@ -181,9 +181,9 @@ public class Ball : MonoBehaviour {
     {
         FieldAreas area = GetArea();
         // The handler fires only on a change, not on every frame the ball stays in an area.
-        if(area != CurrentArea && OnAreaAnter != null)
+        if(area != CurrentArea && OnAreaEnter != null)
         {
-            OnAreaAnter(area);
+            OnAreaEnter(area);
         }
 
         CurrentArea = area;

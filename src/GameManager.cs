@@ -44,7 +44,7 @@ public class GameManager : MonoBehaviour {
     // Unity functions
     private void Awake() {
         // Player
-        ball.OnAreaAnter += this.OnBallAreaEnter;
+        ball.OnAreaEnter += this.OnBallAreaEnter;
 
         mouseController = new MouseController(ball, pauseCollider);
         topPlayerTouchController = new TouchController(ball, pauseCollider);
@@ -240,9 +240,8 @@ public class GameManager : MonoBehaviour {
 
 
     private void ResetTime() {
-        // The clock counts down: ElapsedTime holds the remaining time in seconds, starting at the
-        // full half.
-        gameplayData.ElapsedTime = gameplayData.HalfTimeDuration;
+        // The clock counts down from the full half.
+        gameplayData.RemainingTime = gameplayData.HalfTimeDuration;
     }
 
     
@@ -261,7 +260,7 @@ public class GameManager : MonoBehaviour {
 
     private void UpdateMatchTime() {
         // Clamped at 0 so the half-finished checks, which test for exactly 0, can fire.
-        gameplayData.ElapsedTime = Mathf.Clamp(gameplayData.ElapsedTime - Time.deltaTime, 0, gameplayData.HalfTimeDuration);
+        gameplayData.RemainingTime = Mathf.Clamp(gameplayData.RemainingTime - Time.deltaTime, 0, gameplayData.HalfTimeDuration);
     }
 
     private void CheckTimeEvents() {

@@ -21,7 +21,7 @@ public class GameplayData : MonoBehaviour {
 
 
     public int HalfTimeDuration { get; set; }
-    public float ElapsedTime { get; set; }
+    public float RemainingTime { get; set; }
     
 
     /// <summary>
@@ -45,15 +45,15 @@ public class GameplayData : MonoBehaviour {
 
     public int RemainingMinutes {
         get {
-            // ElapsedTime is the remaining time, so 125.7 gives 2 minutes.
-            return Mathf.FloorToInt(ElapsedTime / 60);
+            // 125.7 seconds left gives 2 minutes.
+            return Mathf.FloorToInt(RemainingTime / 60);
         }
     }
 
     public int RemainingSeconds {
         get {
             // Example: 125.7 - 120 gives 5 seconds.
-            return Mathf.FloorToInt(ElapsedTime - (RemainingMinutes * 60));
+            return Mathf.FloorToInt(RemainingTime - (RemainingMinutes * 60));
         }
     }
 
@@ -68,14 +68,14 @@ public class GameplayData : MonoBehaviour {
         get {
             // Exact comparison with 0 works because UpdateMatchTime clamps the time to 0.
             return (MatchState == MatchState.FirstHalf) &&
-            ElapsedTime == 0;
+            RemainingTime == 0;
         }
     }
    
     public bool FinishedSecondHalfTime {
         get {
             return (MatchState == MatchState.SecondHalf) && 
-            ElapsedTime == 0;
+            RemainingTime == 0;
         }
     }
 
