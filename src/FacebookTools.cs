@@ -5,6 +5,6 @@ public static class FacebookTools {
 
     public static void Initialize() {
         // The first access makes the manager, whose Awake initializes the SDK.
-        FacebookManager manager = FacebookManager.Instance;
+        _ = FacebookManager.Instance;
     }
 }

@@ -439,7 +439,7 @@ public class GameManager : MonoBehaviour {
     private void SaveGeneralData() {
         if( GameSettings.Instance.NumberPlayers == 1 ) {
             // Only the human bottom player's goals count toward the single-player record.
-            GeneralGameData.Instance.MaxGoalsScored = Mathf.Max(gameplayData.BottomPlayerScore * 1, GeneralGameData.Instance.MaxGoalsScored);
+            GeneralGameData.Instance.MaxGoalsScored = Mathf.Max(gameplayData.BottomPlayerScore, GeneralGameData.Instance.MaxGoalsScored);
         }
         else if( GameSettings.Instance.NumberPlayers == 2 ) {
             GeneralGameData.Instance.TwoPlayerMatchesPlayed++;

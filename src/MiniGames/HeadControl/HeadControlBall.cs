@@ -33,10 +33,10 @@ namespace MiniGames.HeadControl {
 		void AddMessengerListeners(){
 			// The ball is enabled before Reset runs, so a ball left inactive by DisableBall comes
 			// back.
-			Messenger.AddListener("hc new game", new Callback(() => {
+			Messenger.AddListener("hc new game", () => {
 				EnableBall();
 				Reset();
-			}));
+			});
 			Messenger.AddListener("hc stop game", Stop);
 			Messenger.AddListener("hc enable ball", EnableBall);
 			Messenger.AddListener("hc disable ball", DisableBall);

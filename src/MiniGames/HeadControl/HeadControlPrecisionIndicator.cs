@@ -33,7 +33,7 @@ namespace MiniGames.HeadControl
         {
             // The reference is cleared on kill, so null also means the last animation has
             // finished.
-            get { return animationSequence != null && (animationSequence as Tween).IsActive(); }
+            get { return animationSequence != null && animationSequence.IsActive(); }
         }
         
         private void Awake()

@@ -33,8 +33,8 @@ namespace MiniGames.HeadControl {
         }
 
         private void AddMessengerListeners() {
-            Messenger.AddListener("hc show scr", new Callback(ShowScore));
-            Messenger.AddListener("hc hide scr", new Callback(HideScore));
+            Messenger.AddListener("hc show scr", ShowScore);
+            Messenger.AddListener("hc hide scr", HideScore);
         }
 
         private void Start() {
