@@ -56,17 +56,17 @@ public class LanguageManager : MonoBehaviour
 		string filePath;
 		switch (languageID) 
 		{
-			case 1:
+			case (int)Languages.SPANISH:
 				filePath = SPANISH_FILE;
 				break;
-			case 2:
+			case (int)Languages.ENGLISH:
 				filePath = ENGLISH_FILE;
 				break;
-			// Unknown IDs fall back to Spanish and record language 1, so GetLanguage returns 1 or
-			// 2 once any language is set.
+			// Unknown IDs fall back to Spanish and record it, so GetLanguage gives Spanish or
+			// English once any language is set.
 			default:
 				filePath = SPANISH_FILE;
-				language = 1;
+				language = (int)Languages.SPANISH;
 				break;
 		}
 
@@ -91,7 +91,7 @@ public class LanguageManager : MonoBehaviour
 	{
         if (language == -1)
         {
-            instance.SetLanguage(1);
+            instance.SetLanguage((int)Languages.SPANISH);
         }
 
 		// IDs past the end return an empty string; Count and ElementAt walk the sequence again on

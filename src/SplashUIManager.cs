@@ -34,9 +34,9 @@ public class SplashUIManager : MonoBehaviour {
 
 	void LoadLanguage() {
 		int language = PlayerPrefs.GetInt("language", -1);
-        // On first launch, language 1 is stored and saved so later launches skip this branch.
+        // On first launch, Spanish is stored and saved so later launches skip this branch.
         if(language == -1) {
-            language = 1;
+            language = (int)LanguageManager.Languages.SPANISH;
 			PlayerPrefs.SetInt("language", language);
 			PlayerPrefs.Save();
         }
@@ -53,9 +53,8 @@ public class SplashUIManager : MonoBehaviour {
 	}
 
 	void SetPopupImage() {
-		// Only language 2 swaps in the alternate popup sprite; all other languages keep the
-		// default.
-		if(LanguageManager.Instance.GetLanguage() == 2) {
+		// Only English swaps in the English popup sprite; Spanish keeps the default.
+		if(LanguageManager.Instance.GetLanguage() == (int)LanguageManager.Languages.ENGLISH) {
 			popupImage.sprite = englishPopup;
 		}
 	}
