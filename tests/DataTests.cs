@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The save files the jobs rest on, and the library pieces no scene uses.</summary>
+    /// <summary>The save files the games rest on, and the library pieces no scene uses.</summary>
     public class DataTests : HostTest
     {
         [Fact]
